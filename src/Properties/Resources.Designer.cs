@@ -93,5 +93,50 @@ namespace NFCALA.Properties
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static global::System.Drawing.Bitmap _4PS1
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("4PS1", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap exit1
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("exit1", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap NFC
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("NFC", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap str_Password
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("str_Password", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap unlock
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("unlock", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
