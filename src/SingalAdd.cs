@@ -245,6 +245,7 @@ namespace NFCALA
                 var nfc = new ToolStripMenuItem("Write to NFC Tag");
                 Del.Click += new System.EventHandler(this.Del_Btn_Click);
                 Edit.Click += new System.EventHandler(this.Edit_item);
+                nfc.Click += new System.EventHandler(this.BTN_WriteNFC_Click);
                 contextMenuStrip.Items.AddRange(new ToolStripMenuItem[] { Edit, Del, nfc });
                 contextMenuStrip.Show(Cursor.Position);
 
