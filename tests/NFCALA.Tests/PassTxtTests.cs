@@ -60,10 +60,11 @@ namespace NFCALA.Tests
             Ui.Close(Ui.Window(caption));
         }
 
-        void TapTagAgain()
+        void TapTagAgain(Action<string> whileOff = null)
         {
             File.Move(TagFile, TagFile + ".off");
             Ui.WaitFor(() => Control<Label>("label_TagLength").Text == "");
+            whileOff?.Invoke(TagFile + ".off");
             File.Move(TagFile + ".off", TagFile);
         }
 
@@ -126,9 +127,13 @@ namespace NFCALA.Tests
             Ui.WaitFor(() => Control<TextBox>("Data_textBox").Text == "my bank pin is 4321");
             Assert.Equal("  Tag size: 888\r\nUsed size: " + tag.Length, Control<Label>("label_TagLength").Text);
 
-            Control<TextBox>("Pass_textBox").Text = "another password";
+            Control<TextBox>("Pass_textBox").Text = "not-the-tag-password";
             TapTagAgain();
             Ui.WaitFor(() => Control<TextBox>("Data_textBox").Text == "Password is not correct");
+
+            Control<TextBox>("Pass_textBox").Text = "tag-password";
+            TapTagAgain(off => { tag[6 + 13 + 4]++; File.WriteAllBytes(off, tag); });
+            Ui.WaitFor(() => Control<TextBox>("Data_textBox").Text == "Data is not correct");
         }
 
         [Fact]
