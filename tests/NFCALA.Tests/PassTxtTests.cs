@@ -48,9 +48,9 @@ namespace NFCALA.Tests
             Ui.Raise(box, "OnKeyUp", new KeyEventArgs(Keys.A));
         }
 
-        void ClickWriteAnswering(string caption, string text)
+        void ClickWriteAnswering(string text)
         {
-            Ui.Answer(caption, f => { Assert.Equal(text, Ui.TextOf(f)); f.DialogResult = DialogResult.OK; });
+            Ui.AnswerMessage(text);
             Control<Button>("NFCWrite_Btn").PerformClick();
         }
 
@@ -92,11 +92,11 @@ namespace NFCALA.Tests
             Start(false);
             TypePassword("abcde");
             Control<TextBox>("Data_textBox").Text = "long enough message";
-            ClickWriteAnswering("", "Password too short.");
+            ClickWriteAnswering("Password too short.");
 
             TypePassword("abcdef");
             Control<TextBox>("Data_textBox").Text = "too short";
-            ClickWriteAnswering("", "Please assign enough Message for writing.");
+            ClickWriteAnswering("Please assign enough Message for writing.");
             Assert.False(Control<Label>("label_noNFC").Visible);
 
             Control<TextBox>("Data_textBox").Text = "long enough message";

@@ -157,12 +157,12 @@ namespace NFCALA.Tests
         {
             Environment.SetEnvironmentVariable("NFC_TAG", TagFile);
             Start();
-            Ui.Answer("", f => { Assert.Equal("Select NFC item to write.", Ui.TextOf(f)); f.DialogResult = DialogResult.OK; });
+            Ui.AnswerMessage("Select NFC item to write.");
             Ui.Find<Button>(form, "BTN_WriteNFC").PerformClick();
             Assert.True(form.Visible);
 
             Environment.SetEnvironmentVariable("NFC_TAG", null);
-            Ui.Answer("", f => { Assert.Equal("No NFC device", Ui.TextOf(f)); f.DialogResult = DialogResult.OK; });
+            Ui.AnswerMessage("No NFC device");
             Ui.Find<Button>(form, "BTN_WriteNFC").PerformClick();
             Assert.False(form.Visible);
         }

@@ -58,6 +58,12 @@ namespace NFCALA.Tests
             timer.Start();
         }
 
+        /// <summary>Answers OK to the next message box without a caption, checking its text.</summary>
+        public static void AnswerMessage(string text)
+        {
+            Answer("", f => { Assert.Equal(text, TextOf(f)); f.DialogResult = DialogResult.OK; });
+        }
+
         /// <summary>Closes a window that runs on a thread of its own.</summary>
         public static void Close(Form window)
         {
