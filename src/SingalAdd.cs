@@ -142,7 +142,7 @@ namespace NFCALA
                 {
                     try
                     {
-                        Icon.ExtractAssociatedIcon((addform.full_name));
+                        Icon.ExtractAssociatedIcon((addform.full_name))?.Dispose();
                     }
                     catch
                     {
@@ -308,7 +308,10 @@ namespace NFCALA
             }
             nfc_write_flag = 0;
             if (_proximityDevice != null)
+            {
+                _proximityDevice.DeviceDeparted -= _proximityDevice_DeviceDeparted;
                 _proximityDevice.DeviceDeparted += _proximityDevice_DeviceDeparted;
+            }
             string NFC_App_Name = "text/launch";
             string str_add;
             string NFC_NAF="Profile ";
@@ -362,7 +365,10 @@ namespace NFCALA
                     // finished write.
                     nfc_write_flag = 1;
                     if (_proximityDevice != null)
+                    {
+                        _proximityDevice.StopPublishingMessage(NFC_writeID);
                         NFC_writeID = _proximityDevice.PublishBinaryMessage("NDEF:WriteTag", dataWriter.DetachBuffer());
+                    }
                     AutoClosingMessageBox.Show("Connect Tag to write", "notices",2000);
                     nfc_write_flag = 2;
                 }

@@ -139,6 +139,9 @@ namespace NFCALA.Tests
         {
             Environment.SetEnvironmentVariable("NFC_TAG", TagFile);
             var list = Start();
+            list.Items[0].Selected = true;
+            Ui.Find<Button>(form, "BTN_WriteNFC").PerformClick();
+            list.Items[0].Selected = false;
             list.Items[2].Selected = true;
 
             Ui.Find<Button>(form, "BTN_WriteNFC").PerformClick();
@@ -150,6 +153,11 @@ namespace NFCALA.Tests
             File.Delete(TagFile);
             Ui.WaitFor(() => Ui.Window("notices", "NFC write success") != null);
             Ui.WaitFor(() => Ui.Window("notices") == null);
+
+            // The first click's record was replaced, so a later tag is not written.
+            File.WriteAllBytes(TagFile, new byte[0]);
+            System.Threading.Thread.Sleep(1000);
+            Assert.Empty(File.ReadAllBytes(TagFile));
         }
 
         [Fact]
