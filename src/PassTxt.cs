@@ -557,6 +557,7 @@ namespace NFCALA
 
             nfc_write_flag = 0x0;
 
+            _proximityDevice.DeviceArrived -= _proximityDevice_DeviceArrived;
             _proximityDevice.DeviceArrived += _proximityDevice_DeviceArrived; // enumerate for write
 
             string mimeType = "text/Password";
@@ -582,7 +583,7 @@ namespace NFCALA
 
             WriteTagArray = byteArray;
 
-            ShowMessageBox("Device not found. Please re-tap NFC device", "Warning");
+            ShowMessageBox("Device not found. Please re-tap NFC device", "Write Tag process 1");
             nfc_write_flag = 1;
 
             using (DataWriter dataWriter = new DataWriter())
@@ -590,7 +591,10 @@ namespace NFCALA
                 dataWriter.ByteOrder = Windows.Storage.Streams.ByteOrder.BigEndian;
                 dataWriter.WriteBytes(WriteTagArray);//write data into nfc chip
                 if (_proximityDevice != null)
+                {
+                    _proximityDevice.StopPublishingMessage(NFC_writeID); //a previous write that never finished
                     NFC_writeID = _proximityDevice.PublishBinaryMessage("NDEF:WriteTag", dataWriter.DetachBuffer(), TransferedHandle);
+                }
                 
             }
 

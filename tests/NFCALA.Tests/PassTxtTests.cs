@@ -113,7 +113,7 @@ namespace NFCALA.Tests
             Control<TextBox>("Data_textBox").Text = "my bank pin is 4321";
 
             Control<Button>("NFCWrite_Btn").PerformClick();
-            CloseWhenShown("Warning");
+            CloseWhenShown("Write Tag process 1");
             File.WriteAllBytes(TagFile, new byte[0]);
             CloseWhenShown("Write Tag Fail");
             Ui.WaitFor(() => Ui.Window("Success", "Write success .") != null);
