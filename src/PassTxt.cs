@@ -162,7 +162,7 @@ namespace NFCALA
 
             if ((byte)(ticket_checksum + tempData[encData_index++]) != 0)
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -171,7 +171,7 @@ namespace NFCALA
 
             if ((byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]) != passLength)
             {
-                appendTxtBox3("Password is not correct");
+                append_Data_textBox("Password is not correct");
 
                 return null;
             }
@@ -182,7 +182,7 @@ namespace NFCALA
 
             if (encData_index > encData_len)
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -198,7 +198,7 @@ namespace NFCALA
 
             if (msg_data_len != (encData_len - 4 - 1 - 1 - 4 - pass_len - 1))
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -257,7 +257,7 @@ namespace NFCALA
 
             if ((byte)(ticket_checksum + tempData[encData_index++]) != 0)
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -266,7 +266,7 @@ namespace NFCALA
 
             if ((byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]) != passLength)
             {
-                appendTxtBox3("Password is not correct");
+                append_Data_textBox("Password is not correct");
 
                 return null;
             }
@@ -277,7 +277,7 @@ namespace NFCALA
 
             if (encData_index > encData_len)
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -293,7 +293,7 @@ namespace NFCALA
 
             if (msg_data_len != (encData_len - 4 - 1 - 1 - 4 - pass_len - 1))
             {
-                appendTxtBox3("Data is not correct");
+                append_Data_textBox("Data is not correct");
 
                 return null;
             }
@@ -496,7 +496,7 @@ namespace NFCALA
 
         private void _proximityDevice_DeviceDeparted(ProximityDevice sender)
         {
-            append_Label_TagLen("");
+            append_label_TagLength("");
             switch (nfc_write_flag)
             {
                 case 3:
@@ -507,7 +507,7 @@ namespace NFCALA
                     break;
                 case 2:
                 default:
-                    appendTxtBox3("");
+                    append_Data_textBox("");
                     break;
             }
 
@@ -660,7 +660,7 @@ namespace NFCALA
 
                     var tempTag = tag_totalSize.ToString();
                     var tempUsed = used_size.ToString();
-                    append_Label_TagLen("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
+                    append_label_TagLength("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
 
 
                     Byte[] buff = new Byte[dataReader.UnconsumedBufferLength];
@@ -709,7 +709,7 @@ namespace NFCALA
                         String newValue = Decode_data(tempdata, Pass_textBox.Text);
                         if (newValue != null)
                         {
-                            appendTxtBox3(newValue);
+                            append_Data_textBox(newValue);
                         }
 
                         write_flag = 0;
@@ -723,10 +723,10 @@ namespace NFCALA
             }
         }
 
-        private void appendTxtBox3(string value)
+        private void append_Data_textBox(string value)
         {
             if (this.InvokeRequired)
-                this.Invoke(new Action<string>(appendTxtBox3), new object[] { value });
+                this.Invoke(new Action<string>(append_Data_textBox), new object[] { value });
             else
             {
                 Data_textBox.Clear();
@@ -734,10 +734,10 @@ namespace NFCALA
             }
         }
 
-        private void append_Label_TagLen(string value)
+        private void append_label_TagLength(string value)
         {
             if (this.InvokeRequired)
-                this.Invoke(new Action<string>(append_Label_TagLen), new object[] { value });
+                this.Invoke(new Action<string>(append_label_TagLength), new object[] { value });
             else
             {
                 label_TagLength.Text = value.ToString(); 
@@ -767,7 +767,7 @@ namespace NFCALA
 
                 var tempTag = tag_totalSize.ToString();
                 var tempUsed = used_size.ToString();
-                append_Label_TagLen("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
+                append_label_TagLength("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
             }
         }
 
