@@ -84,8 +84,7 @@ namespace NFCALA
             string hex = "";
             foreach (char c in asciiString)
             {
-                int tmp = c;
-                hex += String.Format("{0:x2}", Convert.ToUInt32(tmp.ToString()));
+                hex += String.Format("{0:x2}", (int)c);
             }
             return hex;
         }
@@ -169,14 +168,14 @@ namespace NFCALA
 
             passCode_index = (byte)passCode_index;
 
-            if ((byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]) != passLength)
+            if ((byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]) != passLength)
             {
                 append_Data_textBox("Password is not correct");
 
                 return null;
             }
 
-            pass_len = (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]);
+            pass_len = (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]);
 
             encData_index = pass_len + encData_index;
 
@@ -189,10 +188,10 @@ namespace NFCALA
 
             passCode_index = passCode_index + pass_len;
             var msg_data_len = BitConverter.ToInt32(new byte[] {
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)])
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)])
             }, 0);
 
 
@@ -205,7 +204,7 @@ namespace NFCALA
 
             while (encData_index < encData_len)
             {
-                tempBuffer[tempBuffer_index++] = (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]);
+                tempBuffer[tempBuffer_index++] = (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]);
             }
 
             readData = Encoding.Default.GetString(tempBuffer);
@@ -264,14 +263,14 @@ namespace NFCALA
 
             passCode_index = (byte)passCode_index;
 
-            if ((byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]) != passLength)
+            if ((byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]) != passLength)
             {
                 append_Data_textBox("Password is not correct");
 
                 return null;
             }
 
-            pass_len = (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]);
+            pass_len = (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]);
 
             encData_index = pass_len + encData_index;
 
@@ -284,10 +283,10 @@ namespace NFCALA
 
             passCode_index = passCode_index + pass_len;
             var msg_data_len = BitConverter.ToInt32(new byte[] {
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]),
-                (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)])
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]),
+                (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)])
             }, 0);
 
 
@@ -300,7 +299,7 @@ namespace NFCALA
 
             while (encData_index < encData_len)
             {
-                tempBuffer[tempBuffer_index++] = (byte)(tempData[encData_index++] - (byte)passArr[passCode_index++ % (passLength + 4)]);
+                tempBuffer[tempBuffer_index++] = (byte)(tempData[encData_index++] - passArr[passCode_index++ % (passLength + 4)]);
             }
 
             readData = Encoding.Default.GetString(tempBuffer);
@@ -329,9 +328,7 @@ namespace NFCALA
             encodedData = new byte[total_len];
 
 
-            DateTime timeVal = System.DateTime.Now;
-            long longTimeVal = timeVal.Ticks;
-            byte[] timeTick_buffer = BitConverter.GetBytes(longTimeVal);
+            byte[] timeTick_buffer = BitConverter.GetBytes(DateTime.Now.Ticks);
 
             passArr = new byte[4 + passLength];
             Array.Copy(pass_dataArray, passArr, passLength);
@@ -489,9 +486,9 @@ namespace NFCALA
             thread.Start();
         }
 
-        void MyMessageBox(Object text, Object caption)
+        void MyMessageBox(string text, string caption)
         {
-            MessageBox.Show((string)text, (string)caption);
+            MessageBox.Show(text, caption);
         }
 
         private void _proximityDevice_DeviceDeparted(ProximityDevice sender)
@@ -546,8 +543,6 @@ namespace NFCALA
             }
 
             var data_outArray = Encode_data(Data_textBox.Text, Pass_textBox.Text);
-
-            String writeValue = Encoding.Default.GetString(data_outArray);
 
             if (_proximityDevice == null)
             {
@@ -646,21 +641,16 @@ namespace NFCALA
                 return;
             }
 
-            message.Data.ToString();
             try
             {
-                string stringRepresentation = String.Format("{0}", message);
                 using (DataReader dataReader = DataReader.FromBuffer(message.Data))
                 { 
 
                     uint length = dataReader.UnconsumedBufferLength;
 
-                    int tempint = (Int32)length;
-                    used_size = tempint;
+                    used_size = (int)length;
 
-                    var tempTag = tag_totalSize.ToString();
-                    var tempUsed = used_size.ToString();
-                    append_label_TagLength("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
+                    append_label_TagLength("  Tag size: " + tag_totalSize + "\r\nUsed size: " + used_size);
 
 
                     Byte[] buff = new Byte[dataReader.UnconsumedBufferLength];
@@ -704,7 +694,6 @@ namespace NFCALA
                         {
                             tempdata[i] = buff[6 + index + temp + i];
                         }
-                        var title = Encoding.Default.GetString(tempdata);
 
                         String newValue = Decode_data(tempdata, Pass_textBox.Text);
                         if (newValue != null)
@@ -740,7 +729,7 @@ namespace NFCALA
                 this.Invoke(new Action<string>(append_label_TagLength), new object[] { value });
             else
             {
-                label_TagLength.Text = value.ToString(); 
+                label_TagLength.Text = value;
             }
         }
 
@@ -765,9 +754,7 @@ namespace NFCALA
 
                 tag_totalSize = BitConverter.ToInt32(buff, 0);
 
-                var tempTag = tag_totalSize.ToString();
-                var tempUsed = used_size.ToString();
-                append_label_TagLength("  Tag size: " + tempTag + "\r\nUsed size: " + tempUsed);
+                append_label_TagLength("  Tag size: " + tag_totalSize + "\r\nUsed size: " + used_size);
             }
         }
 
