@@ -142,7 +142,7 @@ namespace NFCALA
                 {
                     try
                     {
-                        Icon.ExtractAssociatedIcon((addform.full_name))?.Dispose();
+                        Icon.ExtractAssociatedIcon(addform.full_name)?.Dispose();
                     }
                     catch
                     {
@@ -222,7 +222,7 @@ namespace NFCALA
             {
                 try
                 {
-                    Icon.ExtractAssociatedIcon((addform.full_name));
+                    Icon.ExtractAssociatedIcon(addform.full_name);
                 }
                 catch
                 {
@@ -335,8 +335,6 @@ namespace NFCALA
                 // only while both strings are ASCII.
                 NFC_Data.type_len = (byte)NFC_App_Name.Length;
                 NFC_Data.data_len = (byte)str_add.Length;
-                NFC_Data.type_value = new byte[NFC_Data.type_len];
-                NFC_Data.data_value = new byte[NFC_Data.data_len];
                 NFC_Data.type_value = Encoding.UTF8.GetBytes(NFC_App_Name);
                 NFC_Data.data_value = Encoding.UTF8.GetBytes(str_add);
                 using (var dataWriter = new DataWriter())
