@@ -222,7 +222,7 @@ namespace NFCALA
             {
                 try
                 {
-                    Icon.ExtractAssociatedIcon(addform.full_name);
+                    Icon.ExtractAssociatedIcon(addform.full_name)?.Dispose();
                 }
                 catch
                 {
